@@ -325,7 +325,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
             using (ISession session = m_SessionFactory.OpenSession())
             {
-                ISQLQuery query = session.CreateSQLQuery("select * from AssetOverview WHERE id > :assetId ORDER BY id  LIMIT = :pageLimit");
+                ISQLQuery query = session.CreateSQLQuery("select * from AssetOverview WHERE id > :assetId ORDER BY id  LIMIT :pageLimit").AddEntity(typeof(AssetOverview));
                 query.SetString("assetId", (pageSize * pageCount).ToString());
                 query.SetString("pageLimit", pageSize.ToString());
                 ret = query.List<AssetOverview>() as List<AssetOverview>;
@@ -499,7 +499,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
             using (ISession session = m_SessionFactory.OpenSession())
             {
-                IQuery q = session.CreateQuery("from ConnectivityResult where Key = :keyName");
+                IQuery q = session.CreateQuery("from ConnectivityResult where ConnectivityTestName = :keyName");
                 q.SetString("keyName", keyName);
                 ret = q.UniqueResult<ConnectivityResult>();
             }
@@ -643,7 +643,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
             if (assetDeviceType == Torritix.Services.PHome.SharedLibrary.DeviceType.NETWORKINGSWITCH)
             {
-                deviceModel = "TorritixNetworking";
+                deviceModel = "DellNetworking";
             }
             else if (assetOverview.Model.ToLower().Contains(MDSERIES_DEVICE_MODEL.ToLower()))
             {
@@ -1627,10 +1627,14 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
         public void Start()
         {
+            CurrentSessionContext.Bind(m_SessionFactory.OpenSession());
         }
 
         public void Stop()
         {
+            ISession session = CurrentSessionContext.Unbind(m_SessionFactory);
+            if (session != null)
+                session.Close();
         }
 
         public ISession OpenSession()
@@ -1645,6 +1649,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
                          .Database(SQLiteConfiguration.Standard.UsingFile(DbFile))
                          .Mappings(m => m.FluentMappings.AddFromAssemblyOf<IPhomeEntity>())
                          .ExposeConfiguration(BuildSchema)
+                         .CurrentSessionContext<ThreadStaticSessionContext>()
                          .BuildSessionFactory();
         }
 

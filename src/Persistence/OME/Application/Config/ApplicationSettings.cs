@@ -668,7 +668,7 @@ public static string Country
             {
                 return string.Empty;
             }
-            return element.Value;
+            return element.IsEncrypeted ? PHomeEncryption.getInstance(Settings.DATA01).GetDecryptedString(element.Value) : element.Value;
         }
 
         /// <summary>

@@ -1,0 +1,23 @@
+namespace Torritix.Services.PHome.Objects.Persistable
+{
+    /// <summary>
+    /// A setting of the application.
+    /// </summary>
+    public class AppSettings : IPhomeEntity
+    {
+        /// <summary>
+        /// Gets or sets the identifier.
+        /// </summary>
+        public string Key { get; set; }
+
+        /// <summary>
+        /// Gets or sets the stored value.
+        /// </summary>
+        public string Value { get; set; }
+
+        /// <summary>
+        /// Gets or sets the whether the value is stored encrypted.
+        /// </summary>
+        public bool IsEncrypeted { get; set; }
+    }
+}
