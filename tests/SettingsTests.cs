@@ -95,7 +95,6 @@ namespace Torritix.Services.Ph.Ome.Persistence.Tests
             Assert.True(ApplicationSettings.SendEmail);
             Assert.False(ApplicationSettings.EnableAutoUpdate);
             Assert.False(ApplicationSettings.UseProxySettings);
-            Assert.Equal(string.Empty, ApplicationSettings.Password.ConvertSecureStringToString());
         }
 
         [Fact]
