@@ -6,7 +6,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
     public class AppSettings : IPhomeEntity
     {
         /// <summary>
-        /// Gets or sets the identifier.
+        /// Gets or sets the name of the setting.
         /// </summary>
         public string Key { get; set; }
 

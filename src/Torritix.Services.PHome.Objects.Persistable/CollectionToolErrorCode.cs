@@ -6,7 +6,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
     public class CollectionToolErrorCode : IPhomeEntity
     {
         /// <summary>
-        /// Gets or sets the identifier.
+        /// Gets or sets the error code.
         /// </summary>
         public string ErrorCode { get; set; }
     }

@@ -8,7 +8,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
     public class ConnectivityResult : IPhomeEntity
     {
         /// <summary>
-        /// Gets or sets the identifier.
+        /// Gets or sets the name of the test.
         /// </summary>
         public string ConnectivityTestName { get; set; }
 

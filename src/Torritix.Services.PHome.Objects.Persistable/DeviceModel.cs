@@ -6,7 +6,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
     public class DeviceModel : IPhomeEntity
     {
         /// <summary>
-        /// Gets or sets the identifier.
+        /// Gets or sets the name of the device model.
         /// </summary>
         public string Name { get; set; }
 

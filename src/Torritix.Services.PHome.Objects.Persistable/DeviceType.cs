@@ -6,7 +6,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
     public class DeviceType : IPhomeEntity
     {
         /// <summary>
-        /// Gets or sets the identifier.
+        /// Gets or sets the name of the device type.
         /// </summary>
         public string Name { get; set; }
 
