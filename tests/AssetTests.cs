@@ -4,16 +4,12 @@ using System.Linq;
 using Torritix.Services.PHome.Objects.Persistable;
 using Torritix.Services.PHome.Objects.Serviceable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class AssetTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         [Fact]
         public void AssetsAndOverviewsAreFoundByTagModelToolAndPage()
         {

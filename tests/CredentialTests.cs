@@ -1,16 +1,12 @@
 using System;
 using Torritix.Services.PHome.Objects.Persistable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class CredentialTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         [Fact]
         public void FailuresADayOldAreDroppedAndNewerOnesFound()
         {

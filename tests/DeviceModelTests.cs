@@ -1,17 +1,13 @@
 using System.Linq;
 using Torritix.Services.PHome.Objects.Persistable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 using SharedDeviceType = Torritix.Services.PHome.SharedLibrary.DeviceType;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class DeviceModelTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         private static string ModelFor(string osName, string model, bool isIDrac = false, SharedDeviceType deviceType = SharedDeviceType.SERVER)
         {
             DeviceModel deviceModel = Store.GetDeviceModelForAsset(osName, new AssetOverview { Model = model }, isIDrac, deviceType);

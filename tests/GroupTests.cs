@@ -5,16 +5,12 @@ using Torritix.Services.Ph.Ome.SharedLibrary.Enums;
 using Torritix.Services.PHome.Objects.Persistable;
 using Torritix.Services.PHome.Objects.Serviceable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class GroupTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         [Fact]
         public void GroupsAreFoundForTheirAssetsAndAssetsForTheirGroups()
         {

@@ -2,16 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Torritix.Services.PHome.Objects.Persistable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class QueueTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         [Fact]
         public void AlertHistoriesAreSavedAndDeleted()
         {

@@ -5,16 +5,12 @@ using Torritix.Services.Ph.Ome.Persistence.Classes;
 using Torritix.Services.PHome.Common;
 using Torritix.Services.PHome.Objects.Persistable;
 using Xunit;
+using static Torritix.Services.Ph.Ome.Persistence.Tests.TestData;
 
 namespace Torritix.Services.Ph.Ome.Persistence.Tests
 {
     public class SettingsTests
     {
-        private static PersistenceManager Store
-        {
-            get { return TestData.Store; }
-        }
-
         [Fact]
         public void EverySettingIsWrittenAndReadBack()
         {
