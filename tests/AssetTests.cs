@@ -14,6 +14,7 @@ namespace Torritix.Services.Ph.Ome.Persistence.Tests
         public void AssetsAndOverviewsAreFoundByTagModelToolAndPage()
         {
             string model = TestData.Unique("Model");
+            AssetOverview deleted = Store.Update(new AssetOverview { ServiceTag = TestData.Unique("ST") });
             Asset first = TestData.NewAsset("WINDOWS", model);
             Asset second = TestData.NewAsset("WINDOWS", model);
             AssetOverview overview = first.AssetOverview;
@@ -27,7 +28,9 @@ namespace Torritix.Services.Ph.Ome.Persistence.Tests
             Dictionary<string, string> status = Store.GetCollectionStatus(overview.ServiceTag + "," + second.AssetOverview.ServiceTag);
             Assert.Equal(new[] { "Collected", "Collected" }, new[] { status[overview.ServiceTag], status[second.AssetOverview.ServiceTag] });
 
-            Assert.Equal(new[] { second.AssetOverview.Id }, Store.GetAssetOverview(1, (int)overview.Id).Select(o => o.Id));
+            Store.Delete(deleted);
+            int count = Store.Count<AssetOverview>();
+            Assert.Equal(new[] { first.AssetOverview.Id, second.AssetOverview.Id }, new[] { count - 2, count - 1 }.SelectMany(page => Store.GetAssetOverview(1, page)).Select(o => o.Id));
         }
 
         [Fact]

@@ -325,8 +325,8 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
             using (ISession session = m_SessionFactory.OpenSession())
             {
-                ISQLQuery query = session.CreateSQLQuery("select * from AssetOverview WHERE id > :assetId ORDER BY id  LIMIT :pageLimit").AddEntity(typeof(AssetOverview));
-                query.SetString("assetId", (pageSize * pageCount).ToString());
+                ISQLQuery query = session.CreateSQLQuery("select * from AssetOverview ORDER BY id  LIMIT :pageLimit OFFSET :offset").AddEntity(typeof(AssetOverview));
+                query.SetString("offset", (pageSize * pageCount).ToString());
                 query.SetString("pageLimit", pageSize.ToString());
                 ret = query.List<AssetOverview>() as List<AssetOverview>;
             }
