@@ -153,8 +153,8 @@ namespace Torritix.Services.Ph.Ome.Persistence
             
             using (ISession session = m_SessionFactory.OpenSession())
             {
-                IQuery q = session.CreateQuery("from Asset as a where a.AssetOverview.Id = :ssetOverviewID").SetMaxResults(1);
-                q.SetString("ssetOverviewID", assetOverview.Id.ToString());
+                IQuery q = session.CreateQuery("from Asset as a where a.AssetOverview.Id = :assetOverviewID").SetMaxResults(1);
+                q.SetString("assetOverviewID", assetOverview.Id.ToString());
                 asset = q.UniqueResult<Asset>();
             }
 
@@ -476,16 +476,16 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>App setting information</returns>
         public AppSettings FindAppSettingsByName(string keyName)
         {
-            AppSettings deviceModel = null;
+            AppSettings appSettings = null;
             
             using (ISession session = m_SessionFactory.OpenSession())
             {
                 IQuery q = session.CreateQuery("from AppSettings where Key = :keyName");
                 q.SetString("keyName", keyName);
-                deviceModel = q.UniqueResult<AppSettings>();
+                appSettings = q.UniqueResult<AppSettings>();
             }
 
-            return deviceModel;
+            return appSettings;
         }
 
         /// <summary>
@@ -534,16 +534,16 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>Device properties</returns>
         public DeviceProperties FindDeviceProperty(string propertyName, string propertyID)
         {
-            DeviceProperties deviceModel = null;
+            DeviceProperties deviceProperties = null;
             
             using (ISession session = m_SessionFactory.OpenSession())
             {
                 IQuery q = session.CreateQuery("from DeviceProperties where DevicePropertyID = :propertyID");
                 q.SetString("propertyID", propertyID);
-                deviceModel = q.UniqueResult<DeviceProperties>();
+                deviceProperties = q.UniqueResult<DeviceProperties>();
             }
 
-            return deviceModel;
+            return deviceProperties;
         }
 
         /// <summary>
@@ -553,16 +553,16 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>Device model properties mapper</returns>
         public DeviceModelPropertiesMapper FindDevicePropertyMapper(string deviceModelName)
         {
-            DeviceModelPropertiesMapper deviceModel = null;
+            DeviceModelPropertiesMapper deviceModelPropertiesMapper = null;
             
             using (ISession session = m_SessionFactory.OpenSession())
             {
                 IQuery q = session.CreateQuery("from DeviceModelPropertiesMapper where DeviceModel_id = :deviceModelName");
                 q.SetString("deviceModelName", deviceModelName);
-                deviceModel = q.UniqueResult<DeviceModelPropertiesMapper>();
+                deviceModelPropertiesMapper = q.UniqueResult<DeviceModelPropertiesMapper>();
             }
 
-            return deviceModel;
+            return deviceModelPropertiesMapper;
         }
 
         /// <summary>
@@ -588,16 +588,16 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>Device model properties mapper</returns>
         public AssetPropertiesMapper FindAssetPropertyMapper(string assetID)
         {
-            AssetPropertiesMapper deviceModel = null;
+            AssetPropertiesMapper assetPropertiesMapper = null;
             
             using (ISession session = m_SessionFactory.OpenSession())
             {
                 IQuery q = session.CreateQuery("from AssetPropertiesMapper where Asset_id = :assetID");
                 q.SetString("assetID", assetID);
-                deviceModel = q.UniqueResult<AssetPropertiesMapper>();
+                assetPropertiesMapper = q.UniqueResult<AssetPropertiesMapper>();
             }
 
-            return deviceModel;
+            return assetPropertiesMapper;
         }
 
         /// <summary>
@@ -608,10 +608,10 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>Device Properties</returns>
         public DeviceProperties GetAssetProperty(Asset asset, string propertyName)
         {
-            AssetPropertiesMapper deviceModelPropertiesMapper = FindAssetPropertyMapper(asset.AssetID.ToString());
-            if (deviceModelPropertiesMapper != null)
+            AssetPropertiesMapper assetPropertiesMapper = FindAssetPropertyMapper(asset.AssetID.ToString());
+            if (assetPropertiesMapper != null)
             {
-                return FindDeviceProperty(propertyName, deviceModelPropertiesMapper.DeviceProperty.DevicePropertyID.ToString());
+                return FindDeviceProperty(propertyName, assetPropertiesMapper.DeviceProperty.DevicePropertyID.ToString());
             }
             return null;
         }
@@ -1075,8 +1075,8 @@ namespace Torritix.Services.Ph.Ome.Persistence
             GroupInformation groupInformation = null;
             using (ISession session = m_SessionFactory.OpenSession())
             {
-                IQuery q = session.CreateQuery("from Asset as a where a.AssetOverview.Id = :ssetOverviewID").SetMaxResults(1);
-                q.SetString("ssetOverviewID", assetOverview.Id.ToString());
+                IQuery q = session.CreateQuery("from Asset as a where a.AssetOverview.Id = :assetOverviewID").SetMaxResults(1);
+                q.SetString("assetOverviewID", assetOverview.Id.ToString());
                 Asset asset = q.UniqueResult<Asset>();
                 if (asset != null)
                 {
@@ -1118,14 +1118,14 @@ namespace Torritix.Services.Ph.Ome.Persistence
         /// <returns>Group Asset Mapper</returns>
         public GroupAssetMapper FindGroupAssetPropertyMapper(string assetID)
         {
-            GroupAssetMapper deviceModel = null;
+            GroupAssetMapper groupAssetMapper = null;
             using (ISession session = m_SessionFactory.OpenSession())
             {
                 IQuery q = session.CreateQuery("from GroupAssetMapper where Asset_id = :assetID");
                 q.SetString("assetID", assetID);
-                deviceModel = q.UniqueResult<GroupAssetMapper>();
+                groupAssetMapper = q.UniqueResult<GroupAssetMapper>();
             }
-            return deviceModel;
+            return groupAssetMapper;
         }
 
         /// <summary>
