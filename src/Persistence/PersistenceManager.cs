@@ -628,7 +628,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
             string deviceModel = string.Empty;
             Match windowsMatch = null;
             Match eSXIMatch = null;
-            Match riseClientMatch = null;
+            Match linuxMatch = null;
 
             // Special case for Clients with rise windows
             if (!string.IsNullOrEmpty(OSName))
@@ -638,7 +638,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
                 Regex eSXIRegex = new Regex(".*ESX.*");
                 eSXIMatch = eSXIRegex.Match(OSName);
                 Regex linuxRegex = new Regex(".*Linux.*");
-                riseClientMatch = linuxRegex.Match(OSName);
+                linuxMatch = linuxRegex.Match(OSName);
             }
 
             if (assetDeviceType == Torritix.Services.PHome.SharedLibrary.DeviceType.NETWORKINGSWITCH)
@@ -675,7 +675,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
             {
                 deviceModel = "VM";
             }
-            else if (riseClientMatch != null && riseClientMatch.Success)
+            else if (linuxMatch != null && linuxMatch.Success)
             {
                 deviceModel = "Linux";
             }
@@ -1502,7 +1502,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
         private void GenerateMasterData()
         {
 
-            SchedulePolicy midnightFirstSundayOfMonthPolicy = new SchedulePolicy
+            SchedulePolicy midnightFirstMondayOfMonthPolicy = new SchedulePolicy
             {
                 // Midnight on the first Monday of every month
                 CronString = "0 0 0 ? 1/1 MON#1 *"
@@ -1514,33 +1514,33 @@ namespace Torritix.Services.Ph.Ome.Persistence
             };
 
             //Add a DeviceType
-            DeviceType dt = new DeviceType { Name = "SERVER", Description = "Server" };
-            DeviceType dt1 = new DeviceType { Name = "STORAGE", Description = "Storage" };
-            DeviceType dt2 = new DeviceType { Name = "SWITCH", Description = "Switch" };
-            AddDeviceType(dt,midnightFirstSundayOfMonthPolicy);
-            AddDeviceType(dt1,midnightMonday);
-            AddDeviceType(dt2,midnightFirstSundayOfMonthPolicy);
+            DeviceType serverType = new DeviceType { Name = "SERVER", Description = "Server" };
+            DeviceType storageType = new DeviceType { Name = "STORAGE", Description = "Storage" };
+            DeviceType switchType = new DeviceType { Name = "SWITCH", Description = "Switch" };
+            AddDeviceType(serverType,midnightFirstMondayOfMonthPolicy);
+            AddDeviceType(storageType,midnightMonday);
+            AddDeviceType(switchType,midnightFirstMondayOfMonthPolicy);
 
 
             //Device model s
-            DeviceModel dm = new DeviceModel { DeviceType = dt, Name = "WINDOWS" };
-            DeviceModel dm1 = new DeviceModel { DeviceType = dt, Name = "LINUX" };
-            DeviceModel dm2 = new DeviceModel { DeviceType = dt, Name = "VM" };
-            DeviceModel dm3 = new DeviceModel { DeviceType = dt, Name = "IDRAC7" };
-            DeviceModel dm4 = new DeviceModel { DeviceType = dt1, Name = "EQUALLOGIC" };
-            DeviceModel dm5 = new DeviceModel { DeviceType = dt2, Name = "DELLNETWORKING" };
-            DeviceModel dm6 = new DeviceModel { DeviceType = dt1, Name = "MDSERIES" };
-            DeviceModel dm7 = new DeviceModel { DeviceType = dt, Name = "CMC" };
-            DeviceModel dm8 = new DeviceModel { DeviceType = dt1, Name = "COMPELLENT"};
-            AddDeviceModel(dm, midnightFirstSundayOfMonthPolicy);
-            AddDeviceModel(dm1, midnightFirstSundayOfMonthPolicy);
-            AddDeviceModel(dm2, midnightFirstSundayOfMonthPolicy);
-            AddDeviceModel(dm3, midnightFirstSundayOfMonthPolicy);
-            AddDeviceModel(dm4, midnightMonday);
-            AddDeviceModel(dm8, midnightMonday);
-            AddDeviceModel(dm5, midnightFirstSundayOfMonthPolicy);
-            AddDeviceModel(dm6, midnightMonday);
-            AddDeviceModel(dm7, midnightFirstSundayOfMonthPolicy);
+            DeviceModel windowsModel = new DeviceModel { DeviceType = serverType, Name = "WINDOWS" };
+            DeviceModel linuxModel = new DeviceModel { DeviceType = serverType, Name = "LINUX" };
+            DeviceModel vmModel = new DeviceModel { DeviceType = serverType, Name = "VM" };
+            DeviceModel idrac7Model = new DeviceModel { DeviceType = serverType, Name = "IDRAC7" };
+            DeviceModel equalLogicModel = new DeviceModel { DeviceType = storageType, Name = "EQUALLOGIC" };
+            DeviceModel dellNetworkingModel = new DeviceModel { DeviceType = switchType, Name = "DELLNETWORKING" };
+            DeviceModel mdSeriesModel = new DeviceModel { DeviceType = storageType, Name = "MDSERIES" };
+            DeviceModel cmcModel = new DeviceModel { DeviceType = serverType, Name = "CMC" };
+            DeviceModel compellentModel = new DeviceModel { DeviceType = storageType, Name = "COMPELLENT"};
+            AddDeviceModel(windowsModel, midnightFirstMondayOfMonthPolicy);
+            AddDeviceModel(linuxModel, midnightFirstMondayOfMonthPolicy);
+            AddDeviceModel(vmModel, midnightFirstMondayOfMonthPolicy);
+            AddDeviceModel(idrac7Model, midnightFirstMondayOfMonthPolicy);
+            AddDeviceModel(equalLogicModel, midnightMonday);
+            AddDeviceModel(compellentModel, midnightMonday);
+            AddDeviceModel(dellNetworkingModel, midnightFirstMondayOfMonthPolicy);
+            AddDeviceModel(mdSeriesModel, midnightMonday);
+            AddDeviceModel(cmcModel, midnightFirstMondayOfMonthPolicy);
             List<ConnectivityResult> connectivityResult = Get<ConnectivityResult>();
             if (connectivityResult != null && 0 == connectivityResult.Count)
             {
@@ -1674,10 +1674,10 @@ namespace Torritix.Services.Ph.Ome.Persistence
             string errorCodeFilePath = Settings.GetInstance().InstallDir + Path.DirectorySeparatorChar + "conf" + Path.DirectorySeparatorChar + "DiagnosticErrorCode.xml";
             XmlSerializer ser = new XmlSerializer(typeof(List<CollectionToolErrorCode>));
             Stream reader = new FileStream(errorCodeFilePath, FileMode.Open, FileAccess.Read, FileShare.None);
-            List<CollectionToolErrorCode> toolErrorcode = (List<CollectionToolErrorCode>)ser.Deserialize(reader);
+            List<CollectionToolErrorCode> toolErrorCodes = (List<CollectionToolErrorCode>)ser.Deserialize(reader);
             reader.Close();
 
-            foreach (CollectionToolErrorCode toolErrorCode in toolErrorcode)
+            foreach (CollectionToolErrorCode toolErrorCode in toolErrorCodes)
             {
                 Update<CollectionToolErrorCode>(toolErrorCode);
             }
