@@ -25,13 +25,13 @@ namespace Torritix.Services.Ph.Ome.Persistence
 {
     public class PersistenceManager
     {
-        private const string POWERCONNECT_ETHERNET_DEVICE_MODEL = ("PowerConnect");
-        private const string MDSERIES_DEVICE_MODEL = ("MD");
-        private const string EQUALLOGIC_DEVICE_MODEL = ("EQUALLOGIC");
-        private const string COMPELLENT_DEVICE_MODEL = ("Scv2000");
-        private const string CMC_DEVICE_MODEL = ("PowerEdge M1000e");
-        private const string PLASMA_DEVICE_MODEL = ("PowerEdge VRTX");
-        private const string FX2_DEVICE_MODEL = ("PowerEdge FX2");
+        private const string POWERCONNECT_ETHERNET_DEVICE_MODEL = "PowerConnect";
+        private const string MDSERIES_DEVICE_MODEL = "MD";
+        private const string EQUALLOGIC_DEVICE_MODEL = "EQUALLOGIC";
+        private const string COMPELLENT_DEVICE_MODEL = "Scv2000";
+        private const string CMC_DEVICE_MODEL = "PowerEdge M1000e";
+        private const string PLASMA_DEVICE_MODEL = "PowerEdge VRTX";
+        private const string FX2_DEVICE_MODEL = "PowerEdge FX2";
         private static string DbFile = Settings.GetInstance().InstallDir+ @"\phome.db";
         private static PersistenceManager m_PersistenceManager = null;
         private ISessionFactory m_SessionFactory;
@@ -679,7 +679,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
             {
                 deviceModel = "Linux";
             }
-            return FindDevicModelByName(deviceModel); ;
+            return FindDevicModelByName(deviceModel);
         }
 
         /// <summary>
@@ -866,7 +866,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
             {
                 using (ITransaction transaction = session.BeginTransaction())
                 {
-                    IList<T> types = (IList<T>)session.CreateCriteria(typeof(T)).List<T>();
+                    IList<T> types = session.CreateCriteria(typeof(T)).List<T>();
 
                     foreach (T t in types)
                     {
@@ -1577,7 +1577,7 @@ namespace Torritix.Services.Ph.Ome.Persistence
 
 
         // USED TO DEBUG THE INVENTORY FOR FEATURING 
-        private void Test(List<DeviceModel> requestName, string number)
+        private void Test(List<DeviceModel> deviceModels, string number)
         {
             try
             { 
@@ -1590,11 +1590,11 @@ namespace Torritix.Services.Ph.Ome.Persistence
             settings.Indent = true;
             using (XmlWriter writer = XmlWriter.Create(sb, settings))
             {
-                serializer.Serialize(writer, requestName);
+                serializer.Serialize(writer, deviceModels);
                 string filename = string.Format(@"C:\file{0}.xml", number);
                 using (StreamWriter sw = new StreamWriter(filename))
                 {
-                    serializer.Serialize(sw, requestName);
+                    serializer.Serialize(sw, deviceModels);
                 }
             }
             serializer = null;
