@@ -16,7 +16,7 @@ namespace Torritix.Services.PHome.Objects.Persistable
         public string Value { get; set; }
 
         /// <summary>
-        /// Gets or sets the whether the value is stored encrypted.
+        /// Gets or sets whether the value is stored encrypted.
         /// </summary>
         public bool IsEncrypeted { get; set; }
     }

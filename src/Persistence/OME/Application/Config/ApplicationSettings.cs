@@ -549,12 +549,12 @@ namespace Torritix.Services.Ph.Ome.Persistence
             set
             {
 
-                string b = "0";
+                string boolToInt = "0";
                 if (value)
                 {
-                    b = "1";
+                    boolToInt = "1";
                 }
-                SetKeyValue(SendEmailKey, b);
+                SetKeyValue(SendEmailKey, boolToInt);
             }
         }
 
@@ -575,12 +575,12 @@ namespace Torritix.Services.Ph.Ome.Persistence
             set
             {
 
-                string b = "0";
+                string boolToInt = "0";
                 if (value)
                 {
-                    b = "1";
+                    boolToInt = "1";
                 }
-                SetKeyValue(ReportingOptInKey, b);
+                SetKeyValue(ReportingOptInKey, boolToInt);
             }
         }
 
@@ -616,12 +616,12 @@ public static string Country
             set
             {
 
-                string b = "0";
+                string boolToInt = "0";
                 if (value)
                 {
-                    b = "1";
+                    boolToInt = "1";
                 }
-                SetKeyValue(ShowFirstTimeDialogKey, b);
+                SetKeyValue(ShowFirstTimeDialogKey, boolToInt);
             }
         }
 
@@ -639,12 +639,12 @@ public static string Country
             set
             {
 
-                string b = "0";
+                string boolToInt = "0";
                 if (value)
                 {
-                    b = "1";
+                    boolToInt = "1";
                 }
-                SetKeyValue(TriggerAutoUpdateKey, b);
+                SetKeyValue(TriggerAutoUpdateKey, boolToInt);
             }
         }
 
